@@ -1,0 +1,5 @@
+public enum GDPRAnswerEnum {
+	NoAnswer,
+	AnswerYes,
+	AnswerNo	
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UrlManager : MonoBehaviour
+{
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+    public void CallURL() 
+    {
+        Application.OpenURL("https://play.google.com/store/apps/details?id=YOUR_APP_ID");
+    }
+}
