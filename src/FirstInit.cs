@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using GoogleMobileAds.Api;
 using Mono.Data.Sqlite;
-using I2.Loc;
 
 public class FirstInit : MonoBehaviour
 {

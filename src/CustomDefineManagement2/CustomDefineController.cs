@@ -1,9 +1,12 @@
 /*
- * Defines the bit-flag set of build target groups that Directive.targets holds. Its load, save,
- * lookup and toggle methods return null or an empty string, or do nothing.
+ * Defines the bit-flag set of build target groups that Directive.targets holds, and keeps the
+ * directives in an XML file (CustomDefineManagerData through XmlSerializer) under
+ * Application.dataPath, where they are loaded, saved, looked up and switched on or off.
  */
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Xml.Serialization;
 using UnityEngine;
 
 namespace CustomDefineManagement2
@@ -34,29 +37,29 @@ namespace CustomDefineManagement2
         }
 
         public static List<Directive> LoadDirectives() {
-			return null;
+			return GetDirectivesFromXmlFile();
 		}
 
         public static void SaveDirectives(List<Directive> directives) {
-			
+			SaveDirectivesToDataFile(directives);
 		}
 
 		static void SaveDirectivesToDataFile(List<Directive> directives) {
-			
+			SaveDataToXmlFile(directives);
 		}
 
         // directive functions
 
 		public static Directive GetDirective(string directiveName) {
-			return null;
+			return LoadDirectives().Find(d => d.name == directiveName);
 		}
 
 		public static void EnableDirective(string directiveName) {
-			
+			SetDirectiveState(directiveName, true);
 		}
 
 		public static void DisableDirective(string directiveName) {
-			
+			SetDirectiveState(directiveName, false);
 		}
 
 		#endregion
@@ -66,17 +69,29 @@ namespace CustomDefineManagement2
 
 		#region <<---- Private Methods ---->>
 
+		static void SetDirectiveState(string directiveName, bool state) {
+			List<Directive> directives = LoadDirectives();
+			Directive directive = directives.Find(d => d.name == directiveName);
+			if (directive == null) return;
+			directive.enabled = state;
+			SaveDirectives(directives);
+		}
+
 		static List<Directive> GetDirectivesFromXmlFile() {
-            return null;
+            if (!File.Exists(GetXmlAssetPath())) return new List<Directive>();
+            using (FileStream stream = File.OpenRead(GetXmlAssetPath()))
+                return ((CustomDefineManagerData)new XmlSerializer(typeof(CustomDefineManagerData)).Deserialize(stream)).directives;
 		}
 
         static void SaveDataToXmlFile(List<Directive> directives) {
-	
+            Directory.CreateDirectory(Path.GetDirectoryName(GetXmlAssetPath()));
+            using (FileStream stream = File.Create(GetXmlAssetPath()))
+                new XmlSerializer(typeof(CustomDefineManagerData)).Serialize(stream, new CustomDefineManagerData { directives = directives });
 		}
 
         // file getters
         static string GetXmlAssetPath() {
-            return string.Empty;
+            return Path.Combine(Application.dataPath, "CustomDefineManagement2", "CustomDefineManagerData.xml");
         }
 		#endregion
 	}

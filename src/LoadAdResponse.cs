@@ -1,0 +1,1 @@
+public enum LoadAdResponse { NoAds, NotInialziedError, Loading, Loaded, Error, Started, Banner_AlreadyExists }

@@ -1,0 +1,1 @@
+public enum ScalerMoverDirectionEnum { Up, Down, Left, Right }

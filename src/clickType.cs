@@ -1,0 +1,1 @@
+public enum clickType { Click, Down, Up }
