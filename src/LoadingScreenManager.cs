@@ -44,7 +44,7 @@ public class LoadingScreenManager : LoadingScreenManager_Template
     IEnumerator _waitInterstitial(Action Continua)
     {
         float counter = 0f;
-        while (WaitInterstitial && counter < 3f)
+        while (WaitInterstitial && counter < TimeToWaitForInsterstitial)
         {
             counter += Time.deltaTime;
             yield return null;

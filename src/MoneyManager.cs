@@ -22,6 +22,7 @@ public class MoneyManager : MonoBehaviour
         coinsTotal = PlayerPrefs.GetInt("coinsTotal");
         
         coinsTotalText.text = coinsTotal.ToString();
+        updateStageCoins();
     }
 
     // Update is called once per frame

@@ -94,6 +94,7 @@ public class TestAdmob : MonoBehaviour
     }
     public void GoToMenu()
     {
+        UnityEngine.SceneManagement.SceneManager.LoadScene("MainMenu");
     }
 
 

@@ -22,7 +22,7 @@ public class dbTest : MonoBehaviour
     public string language;
     void Awake()
     { //set the slecected language sufix getting the value from PlayerPrefs and pass it to the querys selection funcion
-        language = PlayerPrefs.GetString("idioma");
+        language = PlayerPrefs.GetString("language");
         LanguageSelection(language);
     }
     // Use this for initialization

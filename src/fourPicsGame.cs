@@ -248,8 +248,8 @@ public class fourPicsGame : MonoBehaviour
                                 //repetimos proceso si la letra es igual a una palabra existente
                                 Debug.Log("la letra es igual" + f);
                                 f = st[UnityEngine.Random.Range(0, st.Length)];
-                                //reseteamos el bucle sobre si aun pudiera ser igual
-                                g = 0;
+                                //reseteamos el bucle sobre si aun pudiera ser igual (g++ lo deja en el primer índice)
+                                g = -1;
                             }
                         }
                         caracteres[i] = f.ToString();
