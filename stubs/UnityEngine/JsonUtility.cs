@@ -104,20 +104,21 @@ namespace UnityEngine
             Type element = Element(type);
             if (element != null)
             {
-                var items = ((IEnumerable)value).Cast<object>().Select(v => CloneValue(v, element, map)).ToList();
-                if (type.IsArray)
-                {
-                    Array array = Array.CreateInstance(element, items.Count);
-                    for (int i = 0; i < items.Count; i++) array.SetValue(items[i], i);
-                    return array;
-                }
-                IList list = (IList)Create(type);
-                foreach (object item in items) list.Add(item);
-                return list;
+                return Collection(type, element, ((IEnumerable)value).Cast<object>().Select(v => CloneValue(v, element, map)).ToList());
             }
             object copy = Create(value.GetType());
             CopySerializedFields(value, copy, map);
             return copy;
+        }
+
+        /// <summary>An array or a list of the field's type holding the items.</summary>
+        static object Collection(Type type, Type element, List<object> items)
+        {
+            IList collection = type.IsArray ? Array.CreateInstance(element, items.Count) : (IList)Create(type);
+            for (int i = 0; i < items.Count; i++)
+                if (type.IsArray) collection[i] = items[i];
+                else collection.Add(items[i]);
+            return collection;
         }
 
         // ---- writing ----
@@ -181,16 +182,7 @@ namespace UnityEngine
             Type element = Element(t);
             if (element != null)
             {
-                var items = v.EnumerateArray().Select(e => ReadValue(e, element, null, assets)).ToList();
-                if (t.IsArray)
-                {
-                    Array array = Array.CreateInstance(element, items.Count);
-                    for (int i = 0; i < items.Count; i++) array.SetValue(items[i], i);
-                    return array;
-                }
-                IList list = (IList)Create(t);
-                foreach (object item in items) list.Add(item);
-                return list;
+                return Collection(t, element, v.EnumerateArray().Select(e => ReadValue(e, element, null, assets)).ToList());
             }
             object obj = current ?? Create(t);
             Read(v, obj, assets);
