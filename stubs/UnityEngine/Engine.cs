@@ -58,6 +58,11 @@ namespace UnityEngine
             keysDown.UnionWith(keysNextFrame);
             keysNextFrame.Clear();
 
+            // An async load allowed to activate comes in early in the frame, before Start, Update
+            // and the coroutines, as Unity integrates it.
+            foreach (AsyncOperation op in sceneOperations.ToList()) op.Step();
+            if (pendingScene != null) LoadSceneNow();
+
             List<MonoBehaviour> fresh;
             while ((fresh = Live().Where(b => !b.started && Alive(b)).ToList()).Count > 0)
                 foreach (MonoBehaviour b in fresh)
@@ -74,7 +79,6 @@ namespace UnityEngine
                 deferred.Remove(d);
                 Guard(d.action);
             }
-            foreach (AsyncOperation op in sceneOperations.ToList()) op.Step();
             foreach (Routine r in routines.ToList())
                 if (!r.done && r.Ready()) Advance(r);
             routines.RemoveAll(r => r.done);
