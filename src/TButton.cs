@@ -138,7 +138,7 @@ public class TButton : UIBehaviour,IPointerClickHandler, IPointerDownHandler, IP
 	private bool launched_Click=false;
 	/// <summary>
 	/// Each flag is true from the moment its type's wait starts until the wait's callback clears
-	/// it.
+	/// it, or until the component is disabled.
 	/// </summary>
 	private bool launched_Down=false;
 	private bool launched_Up=false;
@@ -609,9 +609,11 @@ public class TButton : UIBehaviour,IPointerClickHandler, IPointerDownHandler, IP
 	protected override void OnDisable ()
 	{
 		// StopAllCoroutines cancels every pending wait on this component, so delayed events and
-		// speed restores queued before the disable never run.
+		// speed restores queued before the disable never run; their launched flags are cleared
+		// here, since those waits will never clear them.
 		destroying=true;
 		StopAllCoroutines();
+		launched_Click=launched_Down=launched_Up=false;
 	}
 
 	protected override void OnEnable ()

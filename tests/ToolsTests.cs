@@ -168,6 +168,9 @@ public class ToolsTests : GameTest
         b.enabled = false;
         UnityHost.Run(2);
         Assert.Equal((1, 0), (now, later));
+        b.enabled = true;
+        b.OnPointerClick(new PointerEventData());
+        Assert.Equal(2, now);
     }
 
     [Fact]
