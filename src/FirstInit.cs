@@ -16,6 +16,7 @@ public class FirstInit : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        GAManager.Initialize();
 
         isEU = EuUserCheck.isEuUser;
         if (!isEU)

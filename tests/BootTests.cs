@@ -27,6 +27,7 @@ public class BootTests : GameTest
         Assert.True(KrakenController.KrakenFinished);
         Assert.True(Time.time >= 3f);
         Assert.Contains(Log, l => l.Contains("showing a full-screen ad"));
+        Assert.Contains("[analytics] tracking started", Log);
         Assert.Equal(50, PlayerPrefs.GetInt("coins"));
         Assert.Equal(1, PlayerPrefs.GetInt("interstitial"));
         foreach (string level in new[] { "pantalla", "pantalla_EN", "pantalla_FR", "pantalla_DE", "pantalla_PT", "pantalla_RU" })
