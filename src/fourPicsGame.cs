@@ -381,6 +381,7 @@ public class fourPicsGame : MonoBehaviour
                 }
                 currentLetra = wordProperties.positionPlaced;
                 maxLetra[currentLetra] = 0;
+                colocados[currentLetra] = null;
                 GO.transform.position = Camera.main.ViewportToWorldPoint(wordProperties.LastPosition);
                 RectTransform rect = GO.GetComponent<RectTransform>();
                 Vector3 pos = rect.localPosition;
@@ -524,13 +525,14 @@ public class fourPicsGame : MonoBehaviour
                     if (wordRefereces.placed)
                     {
                         maxLetra[wordRefereces.positionPlaced] = 0;
-                        posible[wordRefereces.positionPlaced] = "null";
+                        posible[wordRefereces.positionPlaced] = null;
                     }
                         letrasPosition[i].transform.position = new Vector3(wordPosition[helper].transform.position.x, wordPosition[helper].transform.position.y + 0.18f, wordPosition[helper].transform.position.z);
                         posible[helper] = wordRefereces.myLetra;
                         maxLetra[helper] = 1;
                         wordRefereces.locked = true;
                         wordRefereces.placed = true;
+                        wordRefereces.positionPlaced = helper;
                         PlayerPrefs.SetInt("help" + helper, 1);
                         PlayerPrefs.SetInt("maxHelp", helper);
                         Image imag = letrasPosition[i].GetComponent<Image>();

@@ -25,6 +25,7 @@ public class helpFPics : MonoBehaviour
     public void OnMouseDown()
     {
         Debug.Log("estoy entrando");
+        coins = PlayerPrefs.GetInt("coins");
 
         if (coins - Constants.helpCoinCost >= 0 && !fourScript.dontSave)
         {
