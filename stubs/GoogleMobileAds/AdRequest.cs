@@ -1,6 +1,8 @@
 // Plain stand-in for the ad network's Unity plug-in: it does no network work.
 // An ad request: the extras the game adds (e.g. npa=1 when the user declined consent).
+using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
@@ -28,6 +30,21 @@ namespace GoogleMobileAds.Api
             {
                 return new AdRequest(new Dictionary<string, string>(extras));
             }
+        }
+
+        /// <summary>
+        /// How every ad of the stand-in answers a load, a frame later: loaded when there is an ad
+        /// unit id, failed when it is empty; no answer once the ad is gone.
+        /// </summary>
+        internal static void Answer(string ad, string adUnitId, AdRequest request, Func<bool> gone, Action loaded, Action<AdFailedToLoadEventArgs> failed)
+        {
+            Debug.Log(ad + " " + adUnitId + ": loading, " + Describe(request));
+            Engine.Defer(() =>
+            {
+                if (gone()) return;
+                if (string.IsNullOrEmpty(adUnitId)) failed(new AdFailedToLoadEventArgs { Message = "Invalid request: no ad unit id" });
+                else loaded();
+            });
         }
 
         /// <summary>How the stand-in prints a request in its log lines.</summary>

@@ -31,23 +31,18 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            Debug.Log("BannerView " + adUnitId + ": loading, " + AdRequest.Describe(request));
-            Engine.Defer(() =>
+            AdRequest.Answer("BannerView", adUnitId, request, () => destroyed, () =>
             {
-                if (destroyed)
-                    return;
-                if (string.IsNullOrEmpty(adUnitId))
-                {
-                    loaded = false;
-                    if (OnAdFailedToLoad != null)
-                        OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "Invalid request: no ad unit id" });
-                    return;
-                }
                 loaded = true;
                 if (visible)
                     Debug.Log("BannerView " + adUnitId + ": showing a " + size.Describe() + " banner at " + position);
                 if (OnAdLoaded != null)
                     OnAdLoaded(this, EventArgs.Empty);
+            }, e =>
+            {
+                loaded = false;
+                if (OnAdFailedToLoad != null)
+                    OnAdFailedToLoad(this, e);
             });
         }
 

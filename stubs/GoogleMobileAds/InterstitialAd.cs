@@ -26,21 +26,16 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            Debug.Log("InterstitialAd " + adUnitId + ": loading, " + AdRequest.Describe(request));
-            Engine.Defer(() =>
+            AdRequest.Answer("InterstitialAd", adUnitId, request, () => destroyed, () =>
             {
-                if (destroyed)
-                    return;
-                if (string.IsNullOrEmpty(adUnitId))
-                {
-                    loaded = false;
-                    if (OnAdFailedToLoad != null)
-                        OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "Invalid request: no ad unit id" });
-                    return;
-                }
                 loaded = true;
                 if (OnAdLoaded != null)
                     OnAdLoaded(this, EventArgs.Empty);
+            }, e =>
+            {
+                loaded = false;
+                if (OnAdFailedToLoad != null)
+                    OnAdFailedToLoad(this, e);
             });
         }
 

@@ -43,20 +43,17 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            Debug.Log("RewardBasedVideoAd " + adUnitId + ": loading, " + AdRequest.Describe(request));
-            Engine.Defer(() =>
+            AdRequest.Answer("RewardBasedVideoAd", adUnitId, request, () => false, () =>
             {
-                if (string.IsNullOrEmpty(adUnitId))
-                {
-                    loaded = false;
-                    if (OnAdFailedToLoad != null)
-                        OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "Invalid request: no ad unit id" });
-                    return;
-                }
                 this.adUnitId = adUnitId;
                 loaded = true;
                 if (OnAdLoaded != null)
                     OnAdLoaded(this, EventArgs.Empty);
+            }, e =>
+            {
+                loaded = false;
+                if (OnAdFailedToLoad != null)
+                    OnAdFailedToLoad(this, e);
             });
         }
 
