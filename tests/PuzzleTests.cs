@@ -402,7 +402,12 @@ public class PuzzleTests : GameTest
         Assert.Equal("a0003", game.imagen1.sprite.name);
 
         Prefs(0, "_EN");
-        PlayerPrefs.SetInt("pantalla_EN", Constants.maxIdLevel_EN);
+        PlayerPrefs.SetInt("pantalla_EN", Constants.maxIdLevel_EN - 1);
+        Open();
+        Assert.Equal("DOG", string.Concat(game.trueWord));
+        Tap("DOG");
+        Assert.True(popup.activeSelf);
+        Assert.Equal(Constants.maxIdLevel_EN, PlayerPrefs.GetInt("pantalla_EN"));
         Open();
         Assert.Equal(1, PlayerPrefs.GetInt("pantalla_EN"));
         Assert.Equal("TIGER", string.Concat(game.trueWord));

@@ -13,7 +13,6 @@ using Random = UnityEngine.Random;
 
 public class TriviaTests : GameTest
 {
-    static readonly string[] Spanish = { "París", "Roma", "Madrid", "Berlín" };
     TriviaGame trivia;
     MoneyManager money;
     Help help;
@@ -64,10 +63,10 @@ public class TriviaTests : GameTest
     public void LoadsTheLevelsQuestionInTheChosenLanguage()
     {
         Random.InitState(7);
-        Build();
-        AssertSwapped(Spanish, Answers);
-        Assert.Equal("Geografía", trivia.textoRespuestas[4].text);
-        Assert.Equal("¿Cuál es la capital de Francia?", trivia.preguntaText.text);
+        Build(level: 4);
+        AssertSwapped(new[] { "Azul", "Verde", "Rojo", "Amarillo" }, Answers);
+        Assert.Equal("Naturaleza", trivia.textoRespuestas[4].text);
+        Assert.Equal("¿De qué color es el cielo en un día despejado?", trivia.preguntaText.text);
         Assert.Equal("20", money.coinsStageText.text);
         Assert.Empty(UnityHost.Errors);
     }
