@@ -83,12 +83,12 @@ public class FirstInit : MonoBehaviour
                     idioma.SetLanguageSufix(5);
                     break;
                 case "Italian":
-                    idioma.SetIdioma(6);
-                    idioma.SetLanguageSufix(6);
+                    idioma.SetIdioma(10);
+                    idioma.SetLanguageSufix(10);
                     break;
                 case "Ukrainian":
-                    idioma.SetIdioma(7);
-                    idioma.SetLanguageSufix(7);
+                    idioma.SetIdioma(14);
+                    idioma.SetLanguageSufix(14);
                     break;
                 default:
                     idioma.SetIdioma(0);

@@ -17,6 +17,6 @@ public class UrlManager : MonoBehaviour
     }
     public void CallURL() 
     {
-        Application.OpenURL("https://play.google.com/store/apps/details?id=YOUR_APP_ID");
+        Application.OpenURL(Constants.URLPlayStore);
     }
 }

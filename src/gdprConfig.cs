@@ -10,7 +10,7 @@ public class gdprConfig : MonoBehaviour
 
       public void OpenGDPR(Action<bool> GDPRAnswer)
       {
-            answer = GDPRAnswer;
+            answer += GDPRAnswer;
             gameObject.SetActive(true);
             Debug.Log("GDPR: esperando respuesta del usuario (Accept / Decline)");
       }

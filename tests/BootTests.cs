@@ -47,6 +47,7 @@ public class BootTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("languageID"));
         Assert.True(GameObject.Find("Cookies").activeSelf);
         Assert.True(GameObject.Find("Privacy").activeSelf);
+        GameObject.Find("Privacy").SendMessage("SetPrivacy"); // tapped while the first popup waits
 
         GameObject.Find("GDPR(Clone)").SendMessage("Accept");
         Assert.True(UnityHost.RunUntil(() => SceneManager.GetActiveScene().name == "MainMenu", 10));

@@ -271,7 +271,7 @@ public class MenuTests : GameTest, IDisposable
         Step();
         links.GetComponent<UrlManager>().CallURL();
         links.GetComponent<UrlCookies>().CallURL();
-        Assert.StartsWith("[phone] opens https://play.google.com/store/apps/details?id=", Log[0]);
+        Assert.Equal("[phone] opens " + Constants.URLPlayStore, Log[0]);
         Assert.Equal("[phone] opens http://www.studio.example/terms/", Log[1]);
     }
 
