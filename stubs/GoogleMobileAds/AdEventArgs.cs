@@ -12,6 +12,5 @@ namespace GoogleMobileAds.Api
     public class Reward : EventArgs
     {
         public string Type { get; set; }
-        public double Amount { get; set; }
     }
 }

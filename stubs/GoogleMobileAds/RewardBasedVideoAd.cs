@@ -78,8 +78,8 @@ namespace GoogleMobileAds.Api
                     OnAdStarted(this, EventArgs.Empty);
                 Engine.Defer(() =>
                 {
-                    Reward reward = new Reward { Type = "Reward", Amount = 1 };
-                    Debug.Log("RewardBasedVideoAd " + adUnitId + ": watched to the end, reward " + reward.Amount + " " + reward.Type);
+                    Reward reward = new Reward { Type = "Reward" };
+                    Debug.Log("RewardBasedVideoAd " + adUnitId + ": watched to the end, reward " + reward.Type);
                     if (OnAdRewarded != null)
                         OnAdRewarded(this, reward);
                     loaded = false;

@@ -16,12 +16,10 @@ namespace UnityEngine
 {
     public static class JsonUtility
     {
-        public static string ToJson(object obj) { return ToJson(obj, false); }
-
-        public static string ToJson(object obj, bool prettyPrint)
+        public static string ToJson(object obj)
         {
             var stream = new MemoryStream();
-            using (var writer = new Utf8JsonWriter(stream, new JsonWriterOptions { Indented = prettyPrint }))
+            using (var writer = new Utf8JsonWriter(stream))
                 WriteObject(writer, obj, 0);
             return Encoding.UTF8.GetString(stream.ToArray());
         }

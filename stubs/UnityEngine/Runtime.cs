@@ -15,8 +15,6 @@ namespace UnityEngine
     {
         public static float deltaTime { get { return Engine.deltaTime; } }
         public static float time { get { return (float)Engine.time; } }
-        public static float realtimeSinceStartup { get { return (float)Engine.time; } }
-        public static int frameCount { get { return Engine.frameCount; } }
     }
 
     public sealed class WaitForSeconds : YieldInstruction
@@ -174,13 +172,6 @@ namespace UnityEngine
             Write();
         }
 
-        public static void SetFloat(string key, float value)
-        {
-            Prefs.Ints.Remove(key); Prefs.Strings.Remove(key);
-            Prefs.Floats[key] = value;
-            Write();
-        }
-
         public static void SetString(string key, string value)
         {
             Prefs.Ints.Remove(key); Prefs.Floats.Remove(key);
@@ -240,7 +231,6 @@ namespace UnityEngine.SceneManagement
 
         /// <summary>Loads at the end of the frame, as Unity does.</summary>
         public static void LoadScene(string sceneName) { Engine.pendingScene = sceneName; }
-        public static void LoadScene(int sceneBuildIndex) { LoadScene(buildScenes[sceneBuildIndex]); }
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {

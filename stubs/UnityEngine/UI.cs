@@ -54,7 +54,6 @@ namespace UnityEngine.UI
         public Color GetColor() { return color; }
         public void SetColor(Color c) { color = c; }
         public float GetAlpha() { return color.a; }
-        public void SetAlpha(float alpha) { color.a = alpha; }
     }
 
     public class VertexHelper
