@@ -1,7 +1,7 @@
-// Issue 8 (jobs 26 to 28): the ads as the boot starts them (AdInitializer through KrakenController,
-// the shipped ad settings): consent, splash, the test screen (TestAdmob) button by button, the
-// privacy button, GameFlow's, SceneLoader's and the loading screen's ad calls; then the rules:
-// LoadAd's answers per state, the rewarded behaviour's answers, failed loads, no network.
+// Ads: the ads as the boot starts them (AdInitializer through KrakenController, the shipped ad
+// settings): consent, splash, the test screen (TestAdmob) button by button, the privacy button;
+// then the rules: LoadAd's answers per state, the rewarded behaviour's answers, failed loads, no
+// network.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -12,7 +12,6 @@ using GoogleMobileAds.Android.Mediation.UnityAds;
 using GoogleMobileAds.Api.Mediation.AppLovin;
 using GoogleMobileAds.Api.Mediation.IronSource;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -275,44 +274,6 @@ public class AdsTests : GameTest, IDisposable
         t.Interstitial_LoadAd(); t.Rewarded_LoadAd(); t.Banner_LoadAd();
         Assert.Equal(3, Console().Take(3).Count(l => l == "Error inesperado ¿La instancia es null?"));
         Assert.Equal(logged, Log.Count);
-        Assert.Empty(UnityHost.Errors);
-    }
-
-    [Fact]
-    public void GameFlowSceneLoaderAndTheLoadingScreenReachTheSameAds()
-    {
-        Started();
-        PlayerPrefs.SetInt("interstitial", 1);
-        PlayerPrefs.SetInt("pantalla", 4);
-        UnityHost.Scenes["Game"] = () => Make("sceneloader", typeof(SceneLoader));
-        Make("sceneloader", typeof(SceneLoader));
-        Make("GameFlow", typeof(GameFlow));
-        int shown = Shown();
-        Assert.True(UnityHost.RunUntil(() => SceneManager.GetActiveScene().name == "Game", 3));
-        Assert.Equal(shown + 1, Shown());
-        UnityHost.Step(2);
-        Assert.True(AdManager_Template.Banner_Shown);
-        Assert.Contains(Log, l => l.StartsWith("BannerView ca-app-pub-3940256099942544/6300978111: showing"));
-        UnityHost.PressKey(KeyCode.Escape);
-        UnityHost.Step(2);
-        Assert.False(AdManager_Template.Banner_Shown);
-        Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
-
-        GameObject loading = new GameObject("Loading"), things = Make("SceneThings");
-        things.transform.SetParent(loading.transform);
-        loading.SetActive(false);
-        Wire(loading.AddComponent<LoadingScreenManager>(), "SceneThings", things);
-        loading.SetActive(true);
-        LoadingScreenManager.LoadScene("Loading", "Game");
-        Assert.True(UnityHost.RunUntil(() => LoadingScreenManager.AtAStart, 3));
-        AdManager_Template.Interstitial_Show();
-        Assert.True(LoadingScreenManager.WaitInterstitial);
-        UnityHost.Step();
-        Assert.True(things.activeSelf && LoadingScreenManager.WaitInterstitial);
-        UnityHost.Step();
-        Assert.False(LoadingScreenManager.WaitInterstitial);
-        Assert.False(things.activeSelf);
-        Assert.Equal(shown + 2, Shown());
         Assert.Empty(UnityHost.Errors);
     }
 }

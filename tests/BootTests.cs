@@ -1,4 +1,4 @@
-// Issue: build, stand-ins and the start. The boot through the real classes: the krakens attached
+// The start: the boot through the real classes: the krakens attached
 // by their [RuntimeInitializeOnLoadMethod]s, KrakenController's stages, cargarapida, FirstInit.
 using System.Globalization;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issue 3: languages, jobs 4 to 6. The menu's objects through the real classes: a flag tapped
+// Languages: the menu's objects through the real classes: a flag tapped
 // (Idioma.OnMouseDown -> LanguageManager, ChangeIcon), the flag arrows (SeleccionBanderas), texts
 // kept translated (CanvasTranslator through XmlReader2 and src/Resources/Translations.xml), and the
 // tic-tac-toe end popup (winDrawController) after a draw. Then the rules they rest on: the suffix

@@ -1,4 +1,4 @@
-// Issue 7: menus and navigation, jobs 19 to 25 of JOBS.md: SceneLoader, GameFlow, Rate,
+// Menus and navigation: SceneLoader, GameFlow, Rate,
 // SoundController, Share, UrlManager/UrlCookies, LoadingScreenManager (with its mended wait bound).
 using System;
 using System.Globalization;

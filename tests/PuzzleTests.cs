@@ -1,7 +1,7 @@
-// Issue 4: the picture-word puzzle, jobs 7 to 13 of JOBS.md and the screen hit of job 3. The
-// "Game" scene's objects are built as the scene holds them and run by the engine stand-in, on the
-// level database that ships (1bbdd2piksv11.db: level 1 TIGER / TIGRE with pictures a0001 and
-// a0002, level 2 PIANO), copied through WWW's jar: URL and read through Mono.Data.Sqlite.
+// The picture-word puzzle and its screen hit. The "Game" scene's objects are built as the scene
+// holds them and run by the engine stand-in, on the level database that ships (1bbdd2piksv11.db:
+// level 1 TIGER / TIGRE with pictures a0001 and a0002, level 2 PIANO), copied through WWW's jar:
+// URL and read through Mono.Data.Sqlite.
 using System.IO;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issue 6: tic-tac-toe against the phone, jobs 17 and 18. The board scene (LogicController, GameController,
+// Tic-tac-toe against the phone: the board scene (LogicController, GameController,
 // cells pos0..pos8 tagged "0".."8" with PutxoOnScreen, click sounds, victory animators with AnimControl,
 // the end popup with winDrawController and CanvasTranslator), played by taps; then the rules.
 using System.Linq;

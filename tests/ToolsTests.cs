@@ -1,4 +1,4 @@
-// Issue 9: jobs 29-33 and 3. Data<T> saves, CustomDefineController's directive file, TButton,
+// Tools and small behaviours: Data<T> saves, CustomDefineController's directive file, TButton,
 // Template_Animation_UIPanel, the small behaviours with KrakenTest, GAManager; and their rules.
 using System;
 using System.Collections.Generic;

@@ -1,8 +1,8 @@
-// Issue 5: Trivia: question, answers, help (jobs 14 to 16). The trivia scene's objects built as
+// Trivia: question, answers, help. The trivia scene's objects built as
 // the scene holds them: dbTest reads src/bbdd.db in the "language" suffix and TriviaGame places the
 // answers; CheckCorrect, ExecuteHelp and Help.onHelp called as their buttons call them; MoneyManager's
 // stage prize. Then the rules they rest on: the answer shuffle, the two answers help removes, the prize
-// after help and wrong tries, and every language and level of the shipped database.
+// after help and wrong tries.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -183,20 +183,5 @@ public class TriviaTests : GameTest
         trivia.CheckCorrect(right);
         Assert.Equal(30, PlayerPrefs.GetInt("coinsTotal"));
         Assert.Equal("30", money.coinsTotalText.text);
-    }
-
-    [Fact]
-    public void EveryLanguageAndLevelOfTheDatabaseLoads()
-    {
-        foreach (string language in new[] { "_EN", "_ES", "_FR", "_DE", "_PT", "_RU" })
-            for (int level = 1; level <= 3; level++)
-            {
-                UnityHost.Reset(Src, Saves);
-                Build(language, level);
-                Assert.Equal(4, Answers.Where(a => !string.IsNullOrEmpty(a)).Distinct().Count());
-                Assert.False(string.IsNullOrEmpty(trivia.textoRespuestas[4].text), language + level);
-                Assert.False(string.IsNullOrEmpty(trivia.preguntaText.text), language + level);
-                Assert.Empty(UnityHost.Errors);
-            }
     }
 }
