@@ -14,6 +14,7 @@ public class AdManager : AdManager_Template
 
       private gdprConfig GdprConfig;
       private AdRequest _request;
+      private bool _requestConsent;
 
       public override void Initialize(UnityEngine.ScriptableObject mySettings, System.Action callback)
       {
@@ -49,6 +50,7 @@ public class AdManager : AdManager_Template
             GdprConfig.OpenGDPR((bool b) =>
             {
                   GDPR_Profile = b ? GDPRAnswerEnum.AnswerYes : GDPRAnswerEnum.AnswerNo;
+                  UpdateConsent();
 
                   if (GDPRResponse != null)
                         GDPRResponse(b);
@@ -126,8 +128,9 @@ public class AdManager : AdManager_Template
 
       protected override AdRequest GetRequest(bool consent)
       {
-            if (_request == null)
+            if (_request == null || consent != _requestConsent)
             {
+                  _requestConsent = consent;
                   if (consent)
                   {
                         GoogleMobileAds.Api.Mediation.IronSource.IronSource.SetConsent(true);

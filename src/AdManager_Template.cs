@@ -100,6 +100,22 @@ public abstract class AdManager_Template : MonoBehaviour, IRecieveBannerCallback
             });
       }
 
+      /// <summary>
+      /// El usuario cambió su respuesta después de inicializar: mediaciones y petición con la nueva
+      /// </summary>
+      protected void UpdateConsent()
+      {
+            if (request == null)
+                  return; //Sin inicializar: _Initialize ya toma la respuesta
+
+            bool consent = GDPR_Profile != GDPRAnswerEnum.AnswerNo;
+            InitializeMediations(consent);
+            request = GetRequest(consent);
+            foreach (Ad_Video_Interstitial interstitial in interstitials)
+                  interstitial.request = request;
+            rewarded.request = request;
+      }
+
       private static void SetRealID(AdConfig config)
       {
 #if UNITY_IOS

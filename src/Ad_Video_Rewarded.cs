@@ -150,6 +150,7 @@ public class Ad_Video_Rewarded : Ad_Video
       {
             RewardBasedVideoAd.Instance.OnAdLoaded -= _Loaded_Onetime;
             RewardBasedVideoAd.Instance.OnAdFailedToLoad -= _FailedLoaded_Onetime;
+            RewardBasedVideoAd.Instance.OnAdLoaded -= IntShowAd; //el Show pedido durante esta carga ya no vale
 
             if (NoLoaded_Action != null)
             {
@@ -195,7 +196,8 @@ public class Ad_Video_Rewarded : Ad_Video
                         if (!playOnLoad)
                         {
                               Trace.Log("ADS: el Rewarded no está cargado. Mostrará tras la carga");
-                              //Suscribo evento para cuando carge reproducirlo
+                              //Suscribo evento para cuando carge reproducirlo (una sola vez)
+                              RewardBasedVideoAd.Instance.OnAdLoaded -= IntShowAd;
                               RewardBasedVideoAd.Instance.OnAdLoaded += IntShowAd;
                         }
                         else

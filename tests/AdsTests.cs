@@ -128,6 +128,10 @@ public class AdsTests : GameTest, IDisposable
         Assert.True(GameObject.Find("GDPR(Clone)").activeSelf);
         GameObject.Find("GDPR(Clone)").SendMessage("Accept");
         Assert.Equal(2, PlayerPrefs.GetInt("gdprconfig"));
+        // The ads loaded after the new answer carry it.
+        Assert.True(AppLovin.HasUserConsent);
+        AdManager_Template.Interstitial_LoadAd();
+        Assert.Contains(Splash + "loading, extras {}", Log);
         Assert.Empty(UnityHost.Errors);
     }
 
