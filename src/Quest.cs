@@ -1,7 +1,7 @@
 /*
  * Tracks a two-step quest in PlayerPrefs: ContQuest1 counts progress, and q1 stays 1 until the
- * reward is claimed. Update enables the claim button once the count reaches the maximum and hides
- * the button after the reward is claimed.
+ * reward is claimed. Update enables the claim button only while the count is at the maximum and
+ * the reward unclaimed, and shows the button only while the reward is unclaimed.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -38,11 +38,13 @@ public class Quest : MonoBehaviour
         {
             Q1boton1.interactable = true;
         }
+        else Q1boton1.interactable = false;
 
         if (PlayerPrefs.GetInt("q1", 1) == 0)
         {
             Q1boton1.gameObject.SetActive(false);
         }
+        else Q1boton1.gameObject.SetActive(true);
 
 
     }

@@ -44,13 +44,20 @@ public class callDB : MonoBehaviour
         {
             WWW loadDB = new WWW("jar:file://" + Application.dataPath + "!/assets/" + "1bbdd2piksv11.db");
             // a while loop to ensure that data was loaded before trying to write
+            float startLoop = Time.realtimeSinceStartup; // deltaTime no avanza dentro del bucle
             while (!loadDB.isDone)
             {
-                timerLoop=Time.deltaTime;
+                timerLoop=Time.realtimeSinceStartup - startLoop;
                 if(timerLoop>10)
                 {
                     break;
                 }
+            }
+            // sin la BD completa no se escribe nada: la próxima vez se vuelve a copiar
+            if (!loadDB.isDone || !string.IsNullOrEmpty(loadDB.error))
+            {
+                Debug.LogError("No se pudo copiar la BD: " + loadDB.error);
+                return;
             }
             File.WriteAllBytes(filepath, loadDB.bytes);
 
@@ -157,6 +164,7 @@ public class callDB : MonoBehaviour
         Debug.Log("los parametros que estoy pasando son" + category);
         Debug.Log("los parametros que estoy pasando son" + word1);
         Debug.Log("los parametros que estoy pasando son" + pantalla);
+        form.numPartida = pantalla; // el nivel que se abre, ya vuelto a 1 si pasó del máximo
         form.updateLevel(word2, word3, word4, category, word1);
         
         
@@ -175,8 +183,8 @@ public class callDB : MonoBehaviour
         testword1 = "WORD" + PlayerPrefs.GetString("language") + ",";
         testword2 = "ID_IMAGE1" + PlayerPrefs.GetString("language") + " ,";
         testword3 = "ID_IMAGE2" + PlayerPrefs.GetString("language") + ",";
-        testword4 = "ID_IMAGE2_ES,";
-        categoryid = "ID_IMAGE2_ES";
+        testword4 = "ID_IMAGE2" + PlayerPrefs.GetString("language") + ",";
+        categoryid = "ID_IMAGE2" + PlayerPrefs.GetString("language");
         Debug.Log(testword1 + testword2 + testword3 + testword4);
 
 

@@ -172,7 +172,7 @@ public class fourPicsGame : MonoBehaviour
             wordPosition[j] = go;
         }
         int MaxWordLenght;
-        if (PlayerPrefs.GetInt("pantalla", 0) <= Constants.EasyKeyboardMax)
+        if (numPartida <= Constants.EasyKeyboardMax)
         {
             MaxWordLenght = wordLength;
         }

@@ -116,9 +116,18 @@ public class PuzzleTests : GameTest
     [Fact]
     public void LevelOneCopiesTheDatabaseShowsItsRowAndPlacesTheFreeFirstLetter()
     {
-        Prefs(0, "_EN");
+        // An app whose bundled database can't be read copies nothing, so the next start copies it.
         string copy = Path.Combine(Saves, "1bbdd2piksv11.db");
+        UnityHost.Reset(Saves, Saves);
+        UnityHost.Scenes["Game"] = BuildGame;
+        Prefs(0, "_EN");
+        Open();
         Assert.False(File.Exists(copy));
+        Assert.Contains(UnityHost.Errors, e => e.StartsWith("No se pudo copiar la BD"));
+
+        UnityHost.Reset(Src, Saves);
+        UnityHost.Scenes["Game"] = BuildGame;
+        Prefs(0, "_EN");
         Open();
 
         Assert.Equal(File.ReadAllBytes(Path.Combine(Src, "StreamingAssets", "1bbdd2piksv11.db")), File.ReadAllBytes(copy));
@@ -202,27 +211,27 @@ public class PuzzleTests : GameTest
     }
 
     [Fact]
-    public void PastSpanishLevel15TheRowsGetDistinctExtraLettersAndFullSlotsBlockTheRest()
+    public void PastLevel15OfItsLanguageTheRowsGetDistinctExtraLettersAndFullSlotsBlockTheRest()
     {
-        // An English game of a player whose Spanish counter is past 15. Seed 7 draws an extra letter
-        // equal to one already there, then a T on the retry, which only a scan from index 0 catches.
+        // English level 16 (TABLE) of a player whose Spanish counter is still at 1. Seed 20 draws an
+        // extra letter equal to one already there, then a T on the retry, which only a scan from
+        // index 0 catches.
         Prefs(0, "_EN");
-        PlayerPrefs.SetInt("pantalla", 16);
-        Random.InitState(7);
+        PlayerPrefs.SetInt("pantalla_EN", 16);
+        Random.InitState(20);
         Open();
 
         string letters = string.Concat(Letters.Select(l => l.myLetra));
         Assert.Equal(10, letters.Length);
         Assert.Equal(10, letters.Distinct().Count());
-        Assert.All("TIGER", c => Assert.Contains(c, letters));
+        Assert.All("TABLE", c => Assert.Contains(c, letters));
         Assert.All(letters, c => Assert.Contains(c, game.GetLanguageString()));
         Assert.Equal(5, game.rowAnswer.transform.childCount);
 
-        UnityHost.Run(0.2f);
-        string extras = string.Concat(letters.Where(c => !"TIGER".Contains(c)));
-        Tap(extras.Substring(0, 4));
+        string extras = string.Concat(letters.Where(c => !"TABLE".Contains(c)));
+        Tap(extras);
         Assert.DoesNotContain("_", Placed);
-        WordProperties last = Letter(extras[4]);
+        WordProperties last = Letter('T');
         Vector3 at = last.transform.position;
         UnityHost.Tap(last.gameObject);
         Assert.False(last.placed);
@@ -239,7 +248,7 @@ public class PuzzleTests : GameTest
         BuildGame();
         int Keys(int level, string word)
         {
-            PlayerPrefs.SetInt("pantalla", level);
+            PlayerPrefs.SetInt("pantalla_EN", game.numPartida = level); // as callDB hands it on
             game.updateLevel("a0001", "a0002", "a0002", "a0002", word);
             return game.letrasPosition.Length;
         }
@@ -352,6 +361,9 @@ public class PuzzleTests : GameTest
         Assert.Equal(65, PlayerPrefs.GetInt("coins"));
 
         quest.ReiniciarQuestSeguidos();
+        UnityHost.Step(); // reset on the loaded screen
+        Assert.True(claim.activeSelf);
+        Assert.False(quest.Q1boton1.interactable);
         Open();
         Assert.Equal("0/2", questCount.text);
         Assert.True(claim.activeSelf);
