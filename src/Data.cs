@@ -254,24 +254,30 @@ public abstract class Data<T> where T: Data<T> {
 		bool Fail = false;
 		#region Temporal
 		string filename_temp = Path.Combine(Application.persistentDataPath, "temp_" + SAVE_FILE);
-		// FileMode.Create truncates any older temp file before writing.
-		using (FileStream fileStream = new FileStream(filename_temp, FileMode.Create)) {
+		// FileMode.Create truncates any older temp file before writing. A temp file that can't be
+		// opened fails the save like a failed write, so SaveLock is still cleared below.
+		try {
+			using (FileStream fileStream = new FileStream(filename_temp, FileMode.Create)) {
 
-			try {
-				Rijndael rd_helper = new Rijndael();
-				if (rd_helper != null) {
-					byte[] res = rd_helper.Encrypt(obj, JSON_ENCRYPTED_KEY);
-					if (res != null) {
-						fileStream.Write(res, 0, res.Length);
+				try {
+					Rijndael rd_helper = new Rijndael();
+					if (rd_helper != null) {
+						byte[] res = rd_helper.Encrypt(obj, JSON_ENCRYPTED_KEY);
+						if (res != null) {
+							fileStream.Write(res, 0, res.Length);
+						}
 					}
-				}
-			} catch (Exception e) {
-				Fail = true;
-				Trace.LogError("DATA: Save Failed!, reason: " + e.Message);
+				} catch (Exception e) {
+					Fail = true;
+					Trace.LogError("DATA: Save Failed!, reason: " + e.Message);
 
-			} finally {
-				fileStream.Close();
+				} finally {
+					fileStream.Close();
+				}
 			}
+		} catch (Exception e) {
+			Fail = true;
+			Trace.LogError("DATA: Save Failed!, reason: " + e.Message);
 		}
 		#endregion
 		#region Principal

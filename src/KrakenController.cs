@@ -157,6 +157,8 @@ public class KrakenController : MonoBehaviour {
             }
             if (amountOfKrakensThatHasToFinish == 0)//if there is no initializer, don't make it wait
                 pass = true;
+            else//a kraken that finished inside its Initialize doesn't pass the stage before the later ones
+                pass = amountOfKrakensThatHasToFinish <= krakensFinished;
             
             while (pass == false)
                 yield return null;

@@ -43,6 +43,7 @@ public class SoundController : MonoBehaviour
         Image newSprite = spriteComponent.GetComponent<Image>();
         if (control == false )
         {
+            StopAllCoroutines(); //el apagado pendiente ya no vale
             AudioListener.volume = 1f;
             control = true;
             PlayerPrefs.SetInt("sound", 0);

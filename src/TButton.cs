@@ -147,6 +147,11 @@ public class TButton : UIBehaviour,IPointerClickHandler, IPointerDownHandler, IP
 	/// action.
 	/// </summary>
 	private bool destroying=false;
+	/// <summary>
+	/// Animator speed before the first pulse or shake since the component was enabled, put back
+	/// on disable, since the waits that restore it are cancelled there; below zero when none.
+	/// </summary>
+	private float speedToRestore=-1f;
 
 
 	#endregion
@@ -432,8 +437,12 @@ public class TButton : UIBehaviour,IPointerClickHandler, IPointerDownHandler, IP
 			{
 				// The speed is saved so the wait callback can put it back once the pulse is over.
 				oldSpeed = myAnimator.speed;
+				if(speedToRestore<0f)speedToRestore=oldSpeed;
 				myAnimator.speed = animator_speed;
 				myAnimator.Play (animation_state_name);
+				// Play takes effect on the Animator's next update, so the clip read below would
+				// still be the previous one without this.
+				myAnimator.Update(0f);
 			}
 			// The clip length is in seconds at speed 1, so dividing it by the speed gives real
 			// time: a 2 s clip at speed 4 becomes 0.5 s.
@@ -566,8 +575,10 @@ public class TButton : UIBehaviour,IPointerClickHandler, IPointerDownHandler, IP
 			if(myAnimator!=null)
 			{
 				oldSpeed = myAnimator.speed;
+				if(speedToRestore<0f)speedToRestore=oldSpeed;
 				myAnimator.speed = animator_speed_disabled;
 				myAnimator.Play (animation_state_name_disabled);
+				myAnimator.Update(0f);
 			}
 			float timeto = GetAnimatorNextClipTime();
 			// The wait uses the disabled speed, so a 1 s shake at speed 2 restores the old speed
@@ -609,11 +620,13 @@ public class TButton : UIBehaviour,IPointerClickHandler, IPointerDownHandler, IP
 	protected override void OnDisable ()
 	{
 		// StopAllCoroutines cancels every pending wait on this component, so delayed events and
-		// speed restores queued before the disable never run; their launched flags are cleared
-		// here, since those waits will never clear them.
+		// speed restores queued before the disable never run; their launched flags and the speed
+		// are put back here, since those waits will never do it.
 		destroying=true;
 		StopAllCoroutines();
 		launched_Click=launched_Down=launched_Up=false;
+		if(myAnimator!=null && speedToRestore>=0f)myAnimator.speed=speedToRestore;
+		speedToRestore=-1f;
 	}
 
 	protected override void OnEnable ()

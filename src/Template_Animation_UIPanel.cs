@@ -25,6 +25,7 @@ public class Template_Animation_UIPanel : MonoBehaviour
     }
 
     System.Action CallbackIn, CallbackOut;
+    bool enterPending; //Entrada pedida con el animator inactivo, hasta que se active o se pida la salida
 
     [SerializeField] public float AnimatorSpeed = 1f;
 
@@ -41,6 +42,7 @@ public class Template_Animation_UIPanel : MonoBehaviour
         }
 
         if (!Application.isPlaying) return;
+        if (enterPending) StartCoroutine(activeAfter());
     }
     public void Animator_FireInEnds()
     {
@@ -79,18 +81,25 @@ public class Template_Animation_UIPanel : MonoBehaviour
         animspeed = AnimatorSpeed;
         if (myAnimator.gameObject.activeInHierarchy)
             myAnimator.SetBool("active", true);
-        else StartCoroutine(activeAfter());
+        else
+        {
+            enterPending = true;
+            if (gameObject.activeInHierarchy) StartCoroutine(activeAfter()); //si no, OnEnable la empieza
+        }
 
     }
     IEnumerator activeAfter()
     {
         yield return new WaitUntil(() => myAnimator.gameObject.activeInHierarchy);
-        myAnimator.SetBool("active", true);
+        if (enterPending) myAnimator.SetBool("active", true);
+        enterPending = false;
     }
     public void StartExitAnimation(System.Action callback = null)
     {
         if (callback != null)
             CallbackOut += callback;
+        CallbackIn = null; //una entrada interrumpida no avisa en la siguiente
+        enterPending = false;
 
         animspeed = AnimatorSpeed;
         myAnimator.SetBool("active", false);

@@ -44,6 +44,15 @@ public class ToolsTests : GameTest
         Assert.NotSame(fresh, loaded);
         Assert.Equal((70, "Ada", true), (loaded.coins, loaded.player, loaded.FirstSave));
         Assert.Equal(saved.Save_Time, loaded.Save_Time);
+
+        // A temp file that can't be opened fails that save only.
+        File.Delete(Temp);
+        Directory.CreateDirectory(Temp);
+        saved.coins = 80;
+        saved.Save();
+        Directory.Delete(Temp);
+        saved.Save();
+        Assert.Equal(80, new Progress().Load().coins);
     }
 
     [Fact]
@@ -166,6 +175,7 @@ public class ToolsTests : GameTest
         Assert.Equal((on, Color.white), (img.sprite, img.color));
         b.OnPointerClick(new PointerEventData());
         b.enabled = false;
+        Assert.Equal(1f, anim.speed);
         UnityHost.Run(2);
         Assert.Equal((1, 0), (now, later));
         b.enabled = true;
@@ -206,6 +216,15 @@ public class ToolsTests : GameTest
         child.SetActive(true);
         UnityHost.Step();
         Assert.True(anim.GetBool("active"));
+
+        // The panel's own object, which holds the animator, is inactive when the entry is asked.
+        GameObject own = Make("Own", typeof(Animator));
+        own.SetActive(false);
+        own.AddComponent<Template_Animation_UIPanel>().StartEnterAnimation();
+        own.SetActive(true);
+        UnityHost.Step();
+        Assert.True(own.GetComponent<Animator>().GetBool("active"));
+        Assert.Empty(UnityHost.Errors);
     }
 
     static GameObject Spawn(string name, Action<GameObject> set, params Type[] types)
@@ -327,9 +346,13 @@ public class ToolsTests : GameTest
             KrakenController.AttachInitialization(KrakenTest.Name, new KrakenTest());
             KrakenLinker link = Assert.Single(settings.Links);
             Assert.Equal((KrakenInitializeOrder.First, true, true), (link.InitializeOrder, link.Required, link.Active));
+            // A second required kraken of the stage that ends a few frames later: the stage waits for it.
+            settings.Links.Add(new KrakenLinker(BasicToolsInitializer.Name, true, true, KrakenInitializeOrder.First, "KRAKEN") { Initializer = new BasicToolsInitializer() });
+            Kraken.VersionCode.settings = null;
+            KrakenController.KrakenFinished = false;
             Make("Kraken", typeof(KrakenController));
-            UnityHost.Step(3);
-            Assert.True(KrakenController.KrakenFinished);
+            Assert.True(UnityHost.RunUntil(() => KrakenController.KrakenFinished, 1));
+            Assert.NotNull(Kraken.VersionCode.settings);
         }
         finally { settings.Links = links; KrakenController.KrakenFinished = finished; }
     }

@@ -81,6 +81,8 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
         public void Play(string stateName) { state = stateName; }
+        /// <summary>Evaluates the state: here Play already takes effect at once and there are no clips.</summary>
+        public void Update(float deltaTime) { }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { state = state }; }
 
         public int GetCurrentAnimatorClipInfoCount(int layerIndex) { return 0; }
