@@ -155,10 +155,8 @@ public class KrakenController : MonoBehaviour {
                 }
 
             }
-            if (amountOfKrakensThatHasToFinish == 0)//if there is no initializer, don't make it wait
-                pass = true;
-            else//a kraken that finished inside its Initialize doesn't pass the stage before the later ones
-                pass = amountOfKrakensThatHasToFinish <= krakensFinished;
+            //if there is no initializer, or all finished inside their Initialize, don't make it wait
+            pass = amountOfKrakensThatHasToFinish <= krakensFinished;
             
             while (pass == false)
                 yield return null;

@@ -15,9 +15,8 @@ namespace UnityEngine
     {
         public static float deltaTime { get { return Engine.deltaTime; } }
         public static float time { get { return (float)Engine.time; } }
-        /// <summary>The wall clock, which goes on within a frame (the game's clock does not).</summary>
-        public static float realtimeSinceStartup { get { return (float)startup.Elapsed.TotalSeconds; } }
-        static readonly System.Diagnostics.Stopwatch startup = System.Diagnostics.Stopwatch.StartNew();
+        /// <summary>Real time is the virtual clock here, as for WaitForSecondsRealtime.</summary>
+        public static float realtimeSinceStartup { get { return (float)Engine.time; } }
     }
 
     public sealed class WaitForSeconds : YieldInstruction
