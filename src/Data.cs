@@ -109,7 +109,7 @@ public abstract class Data<T> where T: Data<T> {
 						obj = null;
 					}
 
-					if (fileStream != null) fileStream.Close();
+					fileStream.Close();
 				}
 			} catch (Exception ex) { Trace.Log("Carga Fallado: " + ex.Message); }
 		}
@@ -145,7 +145,7 @@ public abstract class Data<T> where T: Data<T> {
 						obj_temp = null;
 					}
 
-					if (fileStream != null) fileStream.Close();
+					fileStream.Close();
 				}
 			} catch (Exception ex) { Trace.Log("Carga de TEMP Fallado: " + ex.Message); }
 		}
@@ -256,28 +256,22 @@ public abstract class Data<T> where T: Data<T> {
 		string filename_temp = Path.Combine(Application.persistentDataPath, "temp_" + SAVE_FILE);
 		// FileMode.Create truncates any older temp file before writing. A temp file that can't be
 		// opened fails the save like a failed write, so SaveLock is still cleared below.
+		FileStream fileStream = null;
 		try {
-			using (FileStream fileStream = new FileStream(filename_temp, FileMode.Create)) {
-
-				try {
-					Rijndael rd_helper = new Rijndael();
-					if (rd_helper != null) {
-						byte[] res = rd_helper.Encrypt(obj, JSON_ENCRYPTED_KEY);
-						if (res != null) {
-							fileStream.Write(res, 0, res.Length);
-						}
-					}
-				} catch (Exception e) {
-					Fail = true;
-					Trace.LogError("DATA: Save Failed!, reason: " + e.Message);
-
-				} finally {
-					fileStream.Close();
+			fileStream = new FileStream(filename_temp, FileMode.Create);
+			Rijndael rd_helper = new Rijndael();
+			if (rd_helper != null) {
+				byte[] res = rd_helper.Encrypt(obj, JSON_ENCRYPTED_KEY);
+				if (res != null) {
+					fileStream.Write(res, 0, res.Length);
 				}
 			}
 		} catch (Exception e) {
 			Fail = true;
 			Trace.LogError("DATA: Save Failed!, reason: " + e.Message);
+
+		} finally {
+			if (fileStream != null) fileStream.Close();
 		}
 		#endregion
 		#region Principal
