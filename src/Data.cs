@@ -109,7 +109,7 @@ public abstract class Data<T> where T: Data<T> {
 						obj = null;
 					}
 
-					fileStream.Close();
+					if (fileStream != null) fileStream.Close();
 				}
 			} catch (Exception ex) { Trace.Log("Carga Fallado: " + ex.Message); }
 		}
@@ -145,7 +145,7 @@ public abstract class Data<T> where T: Data<T> {
 						obj_temp = null;
 					}
 
-					fileStream.Close();
+					if (fileStream != null) fileStream.Close();
 				}
 			} catch (Exception ex) { Trace.Log("Carga de TEMP Fallado: " + ex.Message); }
 		}
