@@ -29,9 +29,9 @@ public class TestAdmob : MonoBehaviour
 
     List<string> lines;
 
-    private void Start()
+    private void OnEnable()
     {
-        lines = new List<string>();
+        if (lines == null) lines = new List<string>();
 
         RefresAllStatus(false);
 

@@ -53,16 +53,19 @@ public class AdsTests : GameTest, IDisposable
 
     bool Finished(float seconds) { return UnityHost.RunUntil(() => KrakenController.KrakenFinished, seconds); }
 
-    /// <summary>The ad test screen, each serialized field wired as the scene would, its Start run.</summary>
+    /// <summary>The ad test screen, each serialized field wired as the scene would before it is enabled.</summary>
     TestAdmob Screen()
     {
-        screen = Make("TestAdmob").AddComponent<TestAdmob>();
+        GameObject panel = Make("TestAdmob");
+        panel.SetActive(false);
+        screen = panel.AddComponent<TestAdmob>();
         foreach (FieldInfo f in typeof(TestAdmob).GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Where(f => f.IsDefined(typeof(SerializeField))))
         {
             GameObject go = ui[f.Name] = Make(f.Name);
             Wire(screen, f.Name, f.FieldType == typeof(Text) ? (object)go.AddComponent<Text>() : go);
         }
         ui["Rewarded_LoadingVisuals"].SetActive(false);
+        panel.SetActive(true);
         UnityHost.Step();
         return screen;
     }
