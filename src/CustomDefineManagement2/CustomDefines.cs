@@ -73,12 +73,12 @@ namespace CustomDefineManagement2
                 throw new ArgumentException("The checked flag is not from the same type as the checked variable.");
             }
 
-            ulong num = Convert.ToUInt64(value);
-            ulong num2 = Convert.ToUInt64(variable);
+            ulong valueBits = Convert.ToUInt64(value);
+            ulong variableBits = Convert.ToUInt64(variable);
 
             // True when every bit of value is set in variable. Standalone|Android is 5 and Android
             // is 4, so 5 & 4 == 4 gives true. A zero value always gives true.
-            return (num2 & num) == num;
+            return (variableBits & valueBits) == valueBits;
         }
     }
 }
