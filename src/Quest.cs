@@ -64,9 +64,9 @@ public class Quest : MonoBehaviour
         // Adds Constants.coinsWinQuest1 to the stored coins, reading 0 if none were saved, then
         // calls Refreshcoins on the fourPicsGame found on the GameObject named GameController.
         PlayerPrefs.SetInt("coins", PlayerPrefs.GetInt("coins") + Constants.coinsWinQuest1);
-        GameObject rule1 = GameObject.Find("GameController");
-        fourPicsGame rule2 = rule1.GetComponent<fourPicsGame>();
-        rule2.Refreshcoins();
+        GameObject gameControllerGO = GameObject.Find("GameController");
+        fourPicsGame fourPicsScript = gameControllerGO.GetComponent<fourPicsGame>();
+        fourPicsScript.Refreshcoins();
 
         // Clearing q1 makes the next Update hide the button.
         PlayerPrefs.SetInt("q1", 0);
