@@ -43,9 +43,7 @@ public class PutxoOnScreen : MonoBehaviour
             logicScript.playerCanPlay = false;
 
             SpriteRenderer spriteRenderer = this.gameObject.GetComponent<SpriteRenderer>();
-            GameObject gam = this.gameObject;
-            PutxoOnScreen scrip = gam.GetComponent<PutxoOnScreen>();
-            int posiciongrid = scrip.position;
+            int posiciongrid = position;
             if (logicScript.activePlayer == 1)
             {
                 spriteRenderer.sprite = logicScript.XO[0];
